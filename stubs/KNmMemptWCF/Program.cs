@@ -19,11 +19,17 @@ namespace KNmMemptWCF
         private string usuario;
         private object empresa;
 
-        public static void Main(string[] args)
+        public static ServiceHost Abrir(string puerto)
         {
             ServiceHost host = new ServiceHost(typeof(Servicio));
-            host.AddServiceEndpoint(typeof(IKNmMemptWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + args[0] + "/KNmMemptWCF");
+            host.AddServiceEndpoint(typeof(IKNmMemptWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + puerto + "/KNmMemptWCF");
             host.Open();
+            return host;
+        }
+
+        public static void Main(string[] args)
+        {
+            Abrir(args[0]);
             Console.WriteLine("KNmMemptWCF escuchando en el puerto " + args[0]);
             Thread.Sleep(Timeout.Infinite);
         }

@@ -6,7 +6,6 @@ namespace KNmMemptBD.Tests
     using System.Net.Sockets;
     using System.Runtime.InteropServices;
     using System.ServiceModel;
-    using KNmMemptBD.ServiceReference;
     using Xunit;
 
     // Cada prueba levanta el servicio de KNmMemptWCF en un puerto libre y usa KNmMempt como su cliente Delphi.
@@ -34,9 +33,7 @@ namespace KNmMemptBD.Tests
 
         private void AbrirServidor()
         {
-            this.host = new ServiceHost(typeof(KNmMemptWCF.Servicio));
-            this.host.AddServiceEndpoint(typeof(IKNmMemptWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + this.puerto + "/KNmMemptWCF");
-            this.host.Open();
+            this.host = KNmMemptWCF.Servicio.Abrir(this.puerto);
         }
 
         private void ReiniciarServidor()
