@@ -22,7 +22,7 @@ namespace KNmMemptWCF
         public static ServiceHost Abrir(string puerto)
         {
             ServiceHost host = new ServiceHost(typeof(Servicio));
-            host.AddServiceEndpoint(typeof(IKNmMemptWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + puerto + "/KNmMemptWCF");
+            host.AddServiceEndpoint(typeof(IKNmMemptWCF), new NetTcpBinding(), "net.tcp://localhost:" + puerto + "/KNmMemptWCF");
             host.Open();
             return host;
         }
