@@ -6,7 +6,7 @@ namespace KNmMemptBD
     [Guid("2007E966-27A3-4569-BC74-1727697CF4D2"), ComVisible(true)]
     public interface IKNmMempt
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();

@@ -12,8 +12,8 @@ namespace KNmMemptBD
         private string g_Txterror;
         private object g_data_in;
         private object g_data_out;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_host;
+        private string g_port;
         private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
@@ -265,7 +265,7 @@ namespace KNmMemptBD
 
         private void InicializaServer()
         {
-            this.Set_Appserver(this.g_valueA, this.g_valueB);
+            this.Set_Appserver(this.g_host, this.g_port);
             if (this.ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) == 1)
             {
                 System.Runtime.InteropServices.COMException exception = new System.Runtime.InteropServices.COMException(this.g_Txterror);
@@ -273,11 +273,11 @@ namespace KNmMemptBD
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            this.g_valueA = valueA;
-            this.g_valueB = valueB;
-            this.com = new KactusDiscovery.ServiceWrapper<KNmMemptBD.ServiceReference.IKNmMemptWCF>(valueA, valueB).Channel;
+            this.g_host = host;
+            this.g_port = port;
+            this.com = new KactusDiscovery.ServiceWrapper<KNmMemptBD.ServiceReference.IKNmMemptWCF>(host, port).Channel;
         }
 
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)
