@@ -1,7 +1,6 @@
 namespace KNmMemptBD
 {
     using System;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.ServiceModel;
 
@@ -68,9 +67,7 @@ namespace KNmMemptBD
             }
             else
             {
-                object[] objArray1 = new object[1];
-                objArray1[0] = "";
-                dataRequest = objArray1;
+                dataRequest = new object[] { "" };
             }
             try
             {
@@ -199,9 +196,7 @@ namespace KNmMemptBD
             }
             else
             {
-                object[] objArray1 = new object[1];
-                objArray1[0] = Params;
-                parameters = objArray1;
+                parameters = new object[] { Params };
             }
             try
             {
@@ -324,9 +319,7 @@ namespace KNmMemptBD
             object[] pDataIN_SOAP;
             if (pDataIN is DBNull)
             {
-                object[] objArray1 = new object[1];
-                objArray1[0] = "";
-                pDataIN_SOAP = objArray1;
+                pDataIN_SOAP = new object[] { "" };
             }
             else
             {
@@ -455,8 +448,7 @@ namespace KNmMemptBD
             try
             {
                 object[] pDataIN_SOAP = (object[]) pDataIN;
-                int num = this.com.GenerarRMT(pDataIN_SOAP);
-                return num;
+                return this.com.GenerarRMT(pDataIN_SOAP);
             }
             catch (FaultException exception)
             {
