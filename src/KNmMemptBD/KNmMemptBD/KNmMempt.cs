@@ -19,12 +19,12 @@ namespace KNmMemptBD
         {
             try 
             {
-                object obj2 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (obj2 == null)
+                object result = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
                     return DBNull.Value;
                 }
-                return obj2;
+                return result;
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -34,22 +34,22 @@ namespace KNmMemptBD
             catch (System.ServiceModel.CommunicationException)
             {
                 this.InicializaServer();
-                object obj4 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (obj4 == null)
+                object result = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
                     return DBNull.Value;
                 }
-                return obj4;
+                return result;
             }
             catch (TimeoutException)
             {
                 this.InicializaServer();
-                object obj3 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (obj3 == null)
+                object result = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
                     return DBNull.Value;
                 }
-                return obj3;
+                return result;
             }
             catch (System.Exception exception)
             {
@@ -200,9 +200,9 @@ namespace KNmMemptBD
             }
             try
             {
-                object obj3 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parameters, ref OwnerData);
+                object result = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parameters, ref OwnerData);
                 Params = "";
-                return obj3;
+                return result;
             }
             catch (FaultException exception)
             {
@@ -212,16 +212,16 @@ namespace KNmMemptBD
             catch (System.ServiceModel.CommunicationException)
             {
                 this.InicializaServer();
-                object obj2 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parameters, ref OwnerData);
+                object result = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parameters, ref OwnerData);
                 Params = "";
-                return obj2;
+                return result;
             }
             catch (TimeoutException)
             {
                 this.InicializaServer();
-                object obj4 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parameters, ref OwnerData);
+                object result = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parameters, ref OwnerData);
                 Params = "";
-                return obj4;
+                return result;
             }
             catch (System.Exception exception5)
             {
@@ -282,9 +282,9 @@ namespace KNmMemptBD
                 this.g_data_in = p_data_in;
                 object[] pDataIN = (object[]) p_data_in;
                 object[] pDataOUT = null;
-                int num = this.com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
+                int result = this.com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
                 p_data_out = pDataOUT;
-                return num;
+                return result;
             }
             catch (FaultException exception)
             {
@@ -328,9 +328,9 @@ namespace KNmMemptBD
             try
             {
                 object[] pDataOUT_SOAP;
-                int num = this.com.Generic(pDataIN_SOAP, out pDataOUT_SOAP);
+                int result = this.com.Generic(pDataIN_SOAP, out pDataOUT_SOAP);
                 pDataOUT = pDataOUT_SOAP;
-                return num;
+                return result;
             }
             catch (FaultException exception)
             {
@@ -416,10 +416,10 @@ namespace KNmMemptBD
         {
             try
             {
-                object[] PArrProgra = (object[]) pArrPrograma;
-                object[] array = null;
-                this.com.BuscarPathProgramaArreglo(PArrProgra, pStParams, pStTipUsua, pStCodUsua, out array);
-                pDataOUT = array;
+                object[] pArrPrograma_SOAP = (object[]) pArrPrograma;
+                object[] pDataOUT_SOAP = null;
+                this.com.BuscarPathProgramaArreglo(pArrPrograma_SOAP, pStParams, pStTipUsua, pStCodUsua, out pDataOUT_SOAP);
+                pDataOUT = pDataOUT_SOAP;
             }
             catch (FaultException exception)
             {
@@ -507,9 +507,9 @@ namespace KNmMemptBD
             {
                 object[] pDataIN_SOAP = (object[]) pDataIN;
                 object[] pDataOUT_SOAP = null;
-                int num = this.com.EjecutarSQL(pDataIN_SOAP, out pDataOUT_SOAP, out pStError);
+                int result = this.com.EjecutarSQL(pDataIN_SOAP, out pDataOUT_SOAP, out pStError);
                 pDataOUT = pDataOUT_SOAP;
-                return num;
+                return result;
             }
             catch (FaultException exception)
             {
@@ -519,20 +519,20 @@ namespace KNmMemptBD
             catch (System.ServiceModel.CommunicationException)
             {
                 this.InicializaServer();
-                object[] objArray3 = (object[]) pDataIN;
-                object[] objArray4 = null;
-                int num2 = this.com.EjecutarSQL(objArray3, out objArray4, out pStError);
-                pDataOUT = objArray4;
-                return num2;
+                object[] pDataIN_SOAP = (object[]) pDataIN;
+                object[] pDataOUT_SOAP = null;
+                int result = this.com.EjecutarSQL(pDataIN_SOAP, out pDataOUT_SOAP, out pStError);
+                pDataOUT = pDataOUT_SOAP;
+                return result;
             }
             catch (TimeoutException)
             {
                 this.InicializaServer();
-                object[] objArray1 = (object[]) pDataIN;
-                object[] objArray2 = null;
-                int num3 = this.com.EjecutarSQL(objArray1, out objArray2, out pStError);
-                pDataOUT = objArray2;
-                return num3;
+                object[] pDataIN_SOAP = (object[]) pDataIN;
+                object[] pDataOUT_SOAP = null;
+                int result = this.com.EjecutarSQL(pDataIN_SOAP, out pDataOUT_SOAP, out pStError);
+                pDataOUT = pDataOUT_SOAP;
+                return result;
             }
             catch (System.Exception exception5)
             {
